@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ControlMouseDown : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}
