@@ -1,0 +1,7 @@
+//视图方向
+public enum Axis
+{
+    X,
+    Y,
+    Z
+}

@@ -1,0 +1,6 @@
+//操作模式
+public enum Operate
+{
+    create,
+    destroy
+}
