@@ -290,7 +290,7 @@ public class GameTests
         Fresh();
         Run("click random");
         // Until each cube of the answer stands on a wall or on one placed before it.
-        while (!Answer().All(c => Enumerable.Range(0, 3).Any(a => c[a] == 0 || Data.bingoMap[c[0] - (a == 0 ? 1 : 0), c[1] - (a == 1 ? 1 : 0), c[2] - (a == 2 ? 1 : 0)])))
+        for (int i = 0; i < 100 && !Answer().All(c => Enumerable.Range(0, 3).Any(a => c[a] == 0 || Data.bingoMap[c[0] - (a == 0 ? 1 : 0), c[1] - (a == 1 ? 1 : 0), c[2] - (a == 2 ? 1 : 0)])); i++)
             Run("click back", "click random");
         string screen = null;
         foreach (int[] c in Answer())
