@@ -58,6 +58,11 @@ public class GameTests
         Fresh();
         Assert.Contains("texts: Exit the game?", Run("click exit"));
         Assert.DoesNotContain("Exit", Run("click cancel"));
+        // A ControlButton on a menu dialog's button clicks too.
+        Run("click exit");
+        GameObject.Find("cancel").AddComponent<ControlButton>();
+        Game.Frames(1);
+        GameObject.Find("cancel").GetComponent<ControlButton>().OnClickCancelBack();
         Run("click exit", "click sure");
         Assert.True(Engine.quit);
     }

@@ -45,7 +45,7 @@ public class ControlButton : MonoBehaviour
         else
         {
             message = transform.parent.gameObject;
-
+            audio_ = GameObject.Find("audio").GetComponent<ControlAudio>();
         }
     }
     public void OnClickCreate()
