@@ -60,9 +60,9 @@ public class GameTests
         Assert.DoesNotContain("Exit", Run("click cancel"));
         // A ControlButton on a menu dialog's button clicks too.
         Run("click exit");
-        GameObject.Find("cancel").AddComponent<ControlButton>();
+        ControlButton cancel = GameObject.Find("cancel").AddComponent<ControlButton>();
         Game.Frames(1);
-        GameObject.Find("cancel").GetComponent<ControlButton>().OnClickCancelBack();
+        cancel.OnClickCancelBack();
         Run("click exit", "click sure");
         Assert.True(Engine.quit);
     }
