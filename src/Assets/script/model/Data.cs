@@ -21,7 +21,7 @@ public static class Data
         cube = cube_;
         frame = frame_;
         audio = audio_;
-        InitMap0();
+        ClearMap();
         //场景中的方块即答案
         bingoMap = new bool[4, 4, 4];
         bingoNum = 0;
@@ -41,7 +41,7 @@ public static class Data
             PlayerPrefs.SetInt("randomLevel", 1);
         }
     }
-    public static void InitMap0()
+    public static void ClearMap()
     {
         map = new Transform[4, 4, 4];
         mapNum = 0;

@@ -90,7 +90,7 @@ public class ControlButton : MonoBehaviour
     {
         if (!message.activeSelf)
         {
-            Data.InitMap0();
+            Data.ClearMap();
             Instantiate(SceneOut);
             Invoke("LoadNextScene", 0.4f);
             audio_.PlayClick();
@@ -100,7 +100,7 @@ public class ControlButton : MonoBehaviour
     {
         if (!message.activeSelf)
         {
-            Data.InitMap0();
+            Data.ClearMap();
             Instantiate(SceneOut);
             Invoke("ReLoadScene", 0.4f);
             audio_.PlayClick();
@@ -109,7 +109,7 @@ public class ControlButton : MonoBehaviour
 
     public void OnClickSureBack()
     {
-        Data.InitMap0();
+        Data.ClearMap();
         Instantiate(SceneOut);
         Invoke("LoadBackScene", 0.4f);
         audio_.PlayClick();
@@ -123,7 +123,7 @@ public class ControlButton : MonoBehaviour
     {
         if (!message.activeSelf)
         {
-            Data.InitMap0();
+            Data.ClearMap();
             Instantiate(SceneOut);
             Invoke("LoadRandomScene", 0.4f);
             audio_.PlayClick();
@@ -131,7 +131,7 @@ public class ControlButton : MonoBehaviour
     }
     public void OnClickRandomBack()
     {
-        Data.InitMap0();
+        Data.ClearMap();
         Instantiate(SceneOut);
         Invoke("LoadMenuScene", 0.4f);
         audio_.PlayClick();
