@@ -19,7 +19,7 @@ public class RandomEdit : MonoBehaviour
             for (int i = 0; i < cubeNum && saveCount < saveNum; saveCount++)
             {
                 int x = Random.Range(0, 4), y = Random.Range(0, 4), z = Random.Range(0, 4);
-                if (CreateCondition1(i, x, y, z))
+                if (CanCreateAnywhere(i, x, y, z))
                 {
                     bingoMap[x, y, z] = true;
                     i++;
@@ -31,7 +31,7 @@ public class RandomEdit : MonoBehaviour
             for (int i = 0; i < cubeNum && saveCount < saveNum; saveCount++)
             {
                 int x = Random.Range(0, 4), y = Random.Range(0, 4), z = Random.Range(0, 4);
-                if (CreateCondition2(i, x, y, z))
+                if (CanCreateConnected(i, x, y, z))
                 {
                     bingoMap[x, y, z] = true;
                     i++;
@@ -53,7 +53,7 @@ public class RandomEdit : MonoBehaviour
         }
         Destroy(gameObject);
     }
-    bool CreateCondition1(int i, int x, int y, int z)
+    bool CanCreateAnywhere(int i, int x, int y, int z)
     {
         if (!bingoMap[x, y, z])
         {
@@ -61,17 +61,17 @@ public class RandomEdit : MonoBehaviour
         }
         return false;
     }
-    bool CreateCondition2(int i, int x, int y, int z)
+    bool CanCreateConnected(int i, int x, int y, int z)
     {
         if (!bingoMap[x, y, z])
         {
             if (i != 0)
             {
-                if (bingoMap[xyz(x - 1), y, z] || bingoMap[xyz(x + 1), y, z])
+                if (bingoMap[Clamp(x - 1), y, z] || bingoMap[Clamp(x + 1), y, z])
                     return true;
-                if (bingoMap[x, xyz(y - 1), z] || bingoMap[x, xyz(y + 1), z])
+                if (bingoMap[x, Clamp(y - 1), z] || bingoMap[x, Clamp(y + 1), z])
                     return true;
-                if (bingoMap[x, y, xyz(z - 1)] || bingoMap[x, y, xyz(z + 1)])
+                if (bingoMap[x, y, Clamp(z - 1)] || bingoMap[x, y, Clamp(z + 1)])
                     return true;
                 return false;
             }
@@ -79,7 +79,7 @@ public class RandomEdit : MonoBehaviour
         }
         return false;
     }
-    int xyz(int x)
+    int Clamp(int x)
     {
         if (x < 0)
             return 0;
