@@ -84,8 +84,7 @@ public class Control : MonoBehaviour
                             }
                             if (CheckPos(pos) && !Data.CheckMap(pos) && Data.IsRest())
                             {
-                                Transform transform = Instantiate(cube, pos, new Quaternion());
-                                Data.AddMap(pos, transform);
+                                Data.AddMap(pos, Instantiate(cube, pos, new Quaternion()));
                                 Score.GetComponent<Animator>().Play(0);
                                 frame.DOMove(pos, .3f).SetEase(Ease.OutBack);
                             }

@@ -14,7 +14,7 @@ public class ControlGuide : MonoBehaviour
             gameObject.SetActive(false);
         else
         {
-            float width = (float)Screen.width / (float)Screen.height * 1080;
+            float width = (float)Screen.width / Screen.height * 1080;
             GetComponent<RectTransform>().sizeDelta = new Vector2(width, 1080);
         }
         audio_ = GameObject.Find("audio").GetComponent<ControlAudio>();
