@@ -40,13 +40,13 @@ public class ControlButton : MonoBehaviour
                     level.text = "Level" + level_;
                 }
             }
-            audio_ = GameObject.Find("audio").GetComponent<ControlAudio>();
         }
         else
         {
             message = transform.parent.gameObject;
-            audio_ = GameObject.Find("audio").GetComponent<ControlAudio>();
+
         }
+        audio_ = GameObject.Find("audio").GetComponent<ControlAudio>();
     }
     public void OnClickCreate()
     {
